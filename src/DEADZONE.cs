@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Any object entering is destroyed except the hero, who is sent back to the spawn point.
+/// </summary>
+public class DEADZONE : MonoBehaviour {
+
+    public void OnTriggerEnter2D(Collider2D collider)
+    {
+        Character enemy = collider.GetComponent<Character>();
+        if (enemy != null)
+            enemy.DieSpawn();
+        else
+            Destroy(collider.gameObject);
+    }
+}
