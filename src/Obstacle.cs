@@ -138,8 +138,7 @@ public class Obstacle : Unit {
 
     void attack()
     {
-        State = CharState.enemyAnimationPassive;
-        // The coroutine only waits, so the attack shows the passive animation.
+        State = CharState.enemyAnimationAttack;
         StartCoroutine(waitAttack(0.5f));
     }
     void Run(Vector2 direct, float sp)

@@ -27,14 +27,11 @@ namespace UnityStandardAssets._2D
                 GameObject.FindGameObjectWithTag("Player").transform.position.y+8, 
                 GameObject.FindGameObjectWithTag("Player").transform.position.z);
             // only update lookahead pos if accelerating or changed direction
-            m_LastTargetPosition = target;
             // The Z offset is measured each frame, so the camera keeps whatever depth it already
             // has.
             m_OffsetZ = (transform.position - target).z;
             transform.parent = null;
 
-            // m_LastTargetPosition was set to target above, so this delta is always zero and
-            // look-ahead only decays toward zero.
             var xMoveDelta = (target - m_LastTargetPosition).x;
 
             var updateLookAheadTarget = Mathf.Abs(xMoveDelta) > lookAheadMoveThreshold;
