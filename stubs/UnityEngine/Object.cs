@@ -20,7 +20,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Component => (T)FindObjectOfType(typeof(T));
 
         public static Object FindObjectOfType(Type type) =>
-            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
+            Engine.Objects.SelectMany(o => o.components).FirstOrDefault(type.IsInstanceOfType);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -65,8 +65,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new() => (T)Engine.Add(this, new T());
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
+        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.Objects.FirstOrDefault(o => o.tag == tag);
     }
 
     public class Component : Object

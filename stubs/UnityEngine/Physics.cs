@@ -57,16 +57,16 @@ namespace UnityEngine
                 var move = body.velocity * Time.deltaTime;
                 var box = body.GetComponent<Collider2D>();
                 if (box != null && box.enabled && !box.isTrigger && move.y < 0f)
+                {
+                    float bottom = box.min.y;
                     foreach (var ground in colliders)
-                    {
-                        float bottom = box.min.y;
                         if (!ground.isTrigger && ground.gameObject != body.gameObject && ground.max.y <= bottom + 1e-4f
                             && ground.max.y > bottom + move.y && ground.min.x < box.max.x + move.x && ground.max.x > box.min.x + move.x)
                         {
                             move.y = ground.max.y - bottom;
                             body.velocity.y = 0f;
                         }
-                    }
+                }
                 body.transform.position += (Vector3)move;
             }
             var now = new HashSet<(Collider2D, Collider2D)>();
