@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -26,13 +27,18 @@ public class Game : MonoBehaviour
             Save();
         if (Input.GetKeyDown(KeyCode.L))
         {
-            // Keeps this object alive across the scene load long enough for load to run at 0.1 s;
-            // it is destroyed at 0.11 s.
+            // Keeps this object alive across the scene load; load runs 0.1 s after the scene is
+            // loaded and this object is destroyed at 0.11 s.
             DontDestroyOnLoad(gameObject);
-            Invoke("load", 0.1f);
-            SceneManager.LoadSceneAsync("Kra");
-            Destroy(gameObject, 0.11f);
+            StartCoroutine(loadAfter(SceneManager.LoadSceneAsync("Kra")));
         }
+    }
+
+    IEnumerator loadAfter(AsyncOperation async)
+    {
+        yield return async;
+        Invoke("load", 0.1f);
+        Destroy(gameObject, 0.11f);
     }
 
     
@@ -80,13 +86,13 @@ public class Game : MonoBehaviour
             o.DestroySelf();
         }
 
+        Data.live = int.Parse(root.Attribute("Life").Value);
         foreach (var instance in root.Elements("instance"))
         {
             Vector2 position = Vector2.zero;
             // Invariant culture keeps decimal points readable regardless of the system locale.
             position.x = float.Parse(instance.Attribute("x").Value, CultureInfo.InvariantCulture);
             position.y = float.Parse(instance.Attribute("y").Value, CultureInfo.InvariantCulture);
-            Data.live = int.Parse(root.Attribute("Life").Value);
 
             // The element text must be a prefab path under Resources; unknown names are skipped
             // silently.

@@ -153,13 +153,14 @@ public class Obstacle : Unit {
     {
 
         transform.position = Vector2.MoveTowards(transform.position, point, sp * Time.deltaTime);
+        // Faces the way it walks, as in Run: flipped (facing right) while home lies to the right.
         if (transform.position.x < point.x)
         {
-            sprite.flipX = point.x > 0.0f;
+            sprite.flipX = true;
         }
         else
         {
-            sprite.flipX = point.x < 0.0f;
+            sprite.flipX = false;
 
         }
         // Exact float comparison; walking goes on until Y matches the start point precisely.
