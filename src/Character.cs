@@ -59,8 +59,8 @@ public class Character : Unit
         {
             // "AT" is looked up by name every time; its box collider is the hero's melee hitbox,
             // and this fails if no object of that name exists.
-            BoxCollider2D thisCollider = GameObject.Find("AT").GetComponent<BoxCollider2D>();
-            thisCollider.enabled = false;
+            BoxCollider2D hitbox = GameObject.Find("AT").GetComponent<BoxCollider2D>();
+            hitbox.enabled = false;
         }
         if (Input.GetKeyDown(KeyCode.Escape) ) { 
             Escape();
@@ -69,7 +69,7 @@ public class Character : Unit
         if (isGrounded) State = CharState.Idle;
         if (Input.GetButton("Fire1"))
         {
-           LH();
+           MeleeAttack();
         }
         if (Input.GetButton("Horizontal")){
            Run();
@@ -77,28 +77,28 @@ public class Character : Unit
         if (isGrounded && Input.GetButtonDown("Jump")) Jump();
      
     }
-    void LH()
+    void MeleeAttack()
     {
             State = CharState.Attack;
-            BoxCollider2D thisCollider = GameObject.Find("AT").GetComponent<BoxCollider2D>();
-            thisCollider.enabled = true;
+            BoxCollider2D hitbox = GameObject.Find("AT").GetComponent<BoxCollider2D>();
+            hitbox.enabled = true;
             // The hitbox sits 2 units in front along the last horizontal input; with no input yet
             // it goes to the right.
             if (direction.x < 0f)
-                thisCollider.transform.position = new Vector3(transform.position.x - 2f - Time.deltaTime, transform.position.y);
+                hitbox.transform.position = new Vector3(transform.position.x - 2f - Time.deltaTime, transform.position.y);
             else
-                thisCollider.transform.position = new Vector3(transform.position.x + 2f + Time.deltaTime, transform.position.y);
+                hitbox.transform.position = new Vector3(transform.position.x + 2f + Time.deltaTime, transform.position.y);
     }
     private void Run()
     {
         direction.x = Input.GetAxis("Horizontal");
         transform.position += direction * speed * Time.deltaTime;
         sprite.flipX = direction.x < 0.0F;
-        BoxCollider2D thisCollider = GameObject.Find("AT").GetComponent<BoxCollider2D>();
+        BoxCollider2D hitbox = GameObject.Find("AT").GetComponent<BoxCollider2D>();
         if (isGrounded) State = CharState.HeroWalk;
         if (Input.GetButton("Fire1"))
         {
-            LH();
+            MeleeAttack();
         }
         if (Input.GetButton("LShift"))
         {
@@ -159,8 +159,8 @@ public class Character : Unit
         // Only box colliders tagged attackEnemy that carry an AttackTrigger do damage.
         if (other is BoxCollider2D && other.tag == "attackEnemy")
         {
-            AttackTrigger collider = other.GetComponent<AttackTrigger>();
-            if (collider)
+            AttackTrigger attackTrigger = other.GetComponent<AttackTrigger>();
+            if (attackTrigger)
             {
                 StartCoroutine(dmg());
             }

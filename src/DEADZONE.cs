@@ -7,9 +7,9 @@ public class DEADZONE : MonoBehaviour {
 
     public void OnTriggerEnter2D(Collider2D collider)
     {
-        Character enemy = collider.GetComponent<Character>();
-        if (enemy != null)
-            enemy.DieSpawn();
+        Character hero = collider.GetComponent<Character>();
+        if (hero != null)
+            hero.DieSpawn();
         else
             Destroy(collider.gameObject);
     }

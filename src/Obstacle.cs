@@ -30,8 +30,7 @@ public class Obstacle : Unit {
     private float x;
     private float y;
     private float sy, sx;
-    private Transform ch;
-    private Transform ob;
+    private Transform player;
     private bool isGrounded = false;
     private Vector2 startPoint;
     public void Start()
@@ -50,9 +49,8 @@ public class Obstacle : Unit {
     private void Update()
     {
         
-        ob = this.gameObject.transform;
         // Needs an object tagged Player in the scene or this throws every frame.
-        ch = GameObject.FindGameObjectWithTag("Player").transform;
+        player = GameObject.FindGameObjectWithTag("Player").transform;
         Agr();
     }
 
@@ -76,10 +74,10 @@ public class Obstacle : Unit {
     {
         if (gameObject.tag == "Enemy")
         {
-            distance = Vector2.Distance(ch.transform.position, ob.transform.position);
-            x = ch.position.x;
-            y = ch.position.y;
-            if (ch.position.x < ob.position.x)
+            distance = Vector2.Distance(player.position, transform.position);
+            x = player.position.x;
+            y = player.position.y;
+            if (player.position.x < transform.position.x)
             {
                 direction = new Vector2(-1f, 0f);
             }
@@ -115,14 +113,14 @@ public class Obstacle : Unit {
     {
         if (target.tag == "attackHero" && target is BoxCollider2D)
         {
-            AttackTrigger collider = target.GetComponent<AttackTrigger>();
-            if (collider)
+            AttackTrigger attackTrigger = target.GetComponent<AttackTrigger>();
+            if (attackTrigger)
             {
-                StartCoroutine(dm());
+                StartCoroutine(dmg());
             }
         }
     }
-    IEnumerator dm()
+    IEnumerator dmg()
     {
         this.ReceiveDamage();
         // Hit enemies hop up by an impulse of 2 units.
