@@ -22,7 +22,6 @@ public class Game : MonoBehaviour
     private string path;
     private void Update()
     {
-        Obstacle enemy = GetComponent<Obstacle>();
         if (Input.GetKeyDown(KeyCode.R))
             Save();
         if (Input.GetKeyDown(KeyCode.L))

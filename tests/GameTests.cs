@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs, played on the example's scenes: the level "Kra" has ground from x -10 to 30, the hero at
+// What the game does, played on the example's scenes: the level "Kra" has ground from x -10 to 30, the hero at
 // 0 and enemies at 6 and 27.
 public class GameTests
 {

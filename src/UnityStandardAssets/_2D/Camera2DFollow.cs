@@ -44,7 +44,7 @@ namespace UnityStandardAssets._2D
             }
             else
             {
-                m_LookAheadPos = Vector3.MoveTowards(m_LookAheadPos, new Vector3(0f, 0f, 0f), Time.deltaTime*lookAheadReturnSpeed);
+                m_LookAheadPos = Vector3.MoveTowards(m_LookAheadPos, Vector3.zero, Time.deltaTime*lookAheadReturnSpeed);
             }
 
             Vector3 aheadTargetPos = target + m_LookAheadPos + Vector3.forward*m_OffsetZ;
