@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// What the game does, played on the example's scenes: the level "Kra" has ground from x -10 to 30, the hero at
-// 0 and enemies at 6 and 27.
+// What the game does, played on the example's scenes: the level "Kra" has ground from x -10 to 30,
+// the hero at 0 and enemies at 6 and 27.
 public class GameTests
 {
     readonly StringWriter log = new StringWriter();
